@@ -256,13 +256,13 @@ namespace FENRERIA
 			// The empty array means an image with no property items and a load failure both lead
 			// to false.
 			Image image = null;
-			PropertyItem[] imerties = new PropertyItem[0];
+			PropertyItem[] properties = new PropertyItem[0];
 
 			// Check to see if file is a valid image
 			try
 			{
 				image = Image.FromFile(filePath);
-				imerties = image.PropertyItems;
+				properties = image.PropertyItems;
 			}
 			catch(Exception)
 			{
@@ -277,7 +277,7 @@ namespace FENRERIA
 			}
 			
 			// See if there are any EXIF properties
-			return !(imerties.Length == 0);
+			return !(properties.Length == 0);
 		}
 
 		/// <summary>
